@@ -180,8 +180,10 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Tests
             using (TpuMainForm form = Open(m_szConfiguration))
             {
                 TpuPopupDevices popup = Popup<TpuPopupDevices>(form, "Devices");
+                TpuLabel lblMessage = popup.Controls.OfType<TpuLabel>().Single();
+                Assert.True(lblMessage.Visible && lblMessage.Text == "Loading...");
                 IList<ITpuPropertyItem> items = Grid(popup).Items;
-                WaitFor(() => items.Count > 0);
+                WaitFor(() => !lblMessage.Visible);
 
                 Assert.Equal(new[] { "Drive unit 1", "Paint system", "Cabinet temperature: 32 C" }, Names(items));
                 Assert.Equal(new[] { "Temperature: 41 C", "Fan speed: 2800 rpm" }, Names(items[0].Children));
