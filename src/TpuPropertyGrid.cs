@@ -134,18 +134,6 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls
             Invalidate();
         }
 
-        protected override void OnGotFocus(EventArgs e)
-        {
-            base.OnGotFocus(e);
-            Invalidate();
-        }
-
-        protected override void OnLostFocus(EventArgs e)
-        {
-            base.OnLostFocus(e);
-            Invalidate();
-        }
-
         protected override void DoDrawGraphics(DrawEventArgs e, Rectangle rcClient)
         {
             base.DoDrawGraphics(e, rcClient);
