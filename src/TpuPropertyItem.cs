@@ -41,7 +41,7 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls
             get { return m_szType; }
         }
 
-        public object Value { get; set; }
+        public object Value { get; }
 
         public SolidBrush BackgroundBrush { get; set; }
     }
