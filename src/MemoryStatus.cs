@@ -10,19 +10,19 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Screens.SystemInfo
 	internal class MemoryStatus
 	{
         /// <summary>
-        /// The field order and 32-bit widths must match the native MEMORYSTATUS layout, because the
-        /// struct is marshalled by position.
+        /// The field order and widths (32-bit, then pointer-sized) must match the native MEMORYSTATUS
+        /// layout, because the struct is marshalled by position.
         /// </summary>
         private struct _MemoryStatus
         {
             public UInt32 Length;
             public UInt32 MemoryLoad;
-            public UInt32 TotalPhysical;
-            public UInt32 AvailPhysical;
-            public UInt32 TotalPageFile;
-            public UInt32 AvailPageFile;
-            public UInt32 TotalVirtual;
-            public UInt32 AvailVirtual;
+            public UIntPtr TotalPhysical;
+            public UIntPtr AvailPhysical;
+            public UIntPtr TotalPageFile;
+            public UIntPtr AvailPageFile;
+            public UIntPtr TotalVirtual;
+            public UIntPtr AvailVirtual;
         }
 
         private class MemoryStatusWinCE
@@ -64,8 +64,8 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Screens.SystemInfo
                 // as output only.
                 memoryStatus.Length = (UInt32)(Marshal.SizeOf(memoryStatus));
                 GlobalMemoryStatus(out memoryStatus);
-				// The 32-bit field caps the reported value at about 4 GB.
-				return (long)memoryStatus.AvailPhysical;
+				// In a 32-bit process the pointer-sized field caps the reported value at about 4 GB.
+				return (long)memoryStatus.AvailPhysical.ToUInt64();
 			}
 		}
 
@@ -76,7 +76,7 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Screens.SystemInfo
                 _MemoryStatus memoryStatus = new _MemoryStatus();
                 memoryStatus.Length = (UInt32)(Marshal.SizeOf(memoryStatus));
                 GlobalMemoryStatus(out memoryStatus);
-                return (long)memoryStatus.TotalPhysical;
+                return (long)memoryStatus.TotalPhysical.ToUInt64();
 			}
 		}
 	}

@@ -63,5 +63,15 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Screens.SystemInfo
                 Log.Exception(ex);
             }
         }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                m_Timer.Dispose();
+                m_FontText.Dispose();
+            }
+            base.Dispose(disposing);
+        }
     }
 }

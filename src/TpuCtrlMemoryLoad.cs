@@ -37,8 +37,16 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Screens.SystemInfo
             base.DoDrawGraphics(e, rcClient);
             // Integer division truncates, so 1536 bytes shows as "1k".
             string str = (MemoryStatus.PhysicalFree / 1024).ToString() + "k";
-            // A new brush is created on every paint and is never disposed here.
-            e.Graphics.DrawString(str, Font, new SolidBrush( Color.Black), rcClient, m_StringFormat);
+            e.Graphics.DrawString(str, Font, Brushes.Black, rcClient, m_StringFormat);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                m_Timer.Dispose();
+            }
+            base.Dispose(disposing);
         }
     }
 }

@@ -60,7 +60,7 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Screens.SystemInfo
 				base.TpuShowWaitingMessage(enumIndicatorText.LOADING);
 
 				// get device list asynchronously
-                QueueJob(new WorkHandler(GetDeviceList), null);
+                QueueJob(new WorkHandler(GetDeviceList), m_Controller);
 			}
 			catch (Exception ex)
 			{
@@ -74,10 +74,12 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Screens.SystemInfo
 		/// </summary>
 		private void GetDeviceList(object obj)
 		{
-			m_Controller.Devices.InitTexts();
+			Controller.IRC5.Controller controller = (Controller.IRC5.Controller)obj;
+			controller.Devices.InitTexts();
 
-			// let the UI thread do the finishing update
-            BeginInvoke(new Handler<IList<Device>>(CreateDeviceTree), m_Controller.Devices.DeviceList);
+			// let the UI thread do the finishing update, unless the popup has been closed meanwhile
+			if (!IsDisposed)
+                BeginInvoke(new Handler<IList<Device>>(CreateDeviceTree), controller.Devices.DeviceList);
 		}
 
 		/// <summary>
@@ -146,8 +148,8 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Screens.SystemInfo
 		}
 
 		/// <summary>
-		/// Clears the controller on deactivate; a device load still running would then see a null
-		/// controller.
+		/// Clears the controller on deactivate; a device load still running keeps the controller it
+		/// was queued with.
 		/// </summary>
 		protected override void TpuDeactivate()
 		{

@@ -3,28 +3,29 @@
  * DiskStatus.cs make, computed from the real machine. App.config maps Kernel32.dll to this
  * library with Mono's dllmap.
  */
+#include <stddef.h>
 #include <stdint.h>
 #include <stdlib.h>
 #include <sys/statvfs.h>
 #include <sys/sysinfo.h>
 
-/* The 32-bit MEMORYSTATUS layout that MemoryStatus.cs declares. */
+/* MEMORYSTATUS as MemoryStatus.cs declares it: two 32-bit fields, then pointer-sized ones. */
 typedef struct
 {
     uint32_t dwLength;
     uint32_t dwMemoryLoad;
-    uint32_t dwTotalPhys;
-    uint32_t dwAvailPhys;
-    uint32_t dwTotalPageFile;
-    uint32_t dwAvailPageFile;
-    uint32_t dwTotalVirtual;
-    uint32_t dwAvailVirtual;
+    size_t dwTotalPhys;
+    size_t dwAvailPhys;
+    size_t dwTotalPageFile;
+    size_t dwAvailPageFile;
+    size_t dwTotalVirtual;
+    size_t dwAvailVirtual;
 } MEMORYSTATUS;
 
-/* Values over 4 GB are capped at 0xFFFFFFFF, as GlobalMemoryStatus does. */
-static uint32_t Cap(unsigned long long nValue)
+/* A value too big for its field (over 4 GB in a 32-bit process) is capped, as the call does. */
+static size_t Cap(unsigned long long nValue)
 {
-    return nValue > 0xFFFFFFFFull ? 0xFFFFFFFFu : (uint32_t)nValue;
+    return nValue > SIZE_MAX ? SIZE_MAX : (size_t)nValue;
 }
 
 /* The virtual address space fields are left at zero: no caller reads them. */

@@ -58,6 +58,12 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Tests
                 .Invoke(grid, new object[] { new KeyEventArgs(key) });
         }
 
+        private static void Escape(Control control)
+        {
+            typeof(Control).GetMethod("ProcessDialogKey", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(control, new object[] { Keys.Escape });
+        }
+
         private static string[] Names(IEnumerable<ITpuPropertyItem> items)
         {
             return items.Select(item => item.Name).ToArray();
@@ -84,8 +90,9 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Tests
                 Assert.Equal(new[] { "Memory", "Disk" }, platform.Skip(platform.Length - 2));
 
                 string szMemoryTotal = items[0].Children[platform.Length - 2].Children[1].Name;
-                Assert.Equal("Total: " + Convert.Convert.ToUnitString(MemoryStatus.PhysicalTotal), szMemoryTotal);
-                Assert.NotEqual("Total: 0 B", szMemoryTotal);
+                long nMemoryTotal = long.Parse(File.ReadLines("/proc/meminfo").First().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)[1]) * 1024;
+                Assert.Equal("Total: " + Convert.Convert.ToUnitString(nMemoryTotal), szMemoryTotal);
+                Assert.False(items[0].Children[platform.Length - 2].Children[0].Name.StartsWith("Free: 0 B"));
                 Assert.NotEqual("Total: 0 B", items[0].Children[platform.Length - 1].Children[1].Name);
 
                 Assert.Equal(new[] { "Version: 1.0.0.0" }, Names(items[1].Children));
@@ -188,6 +195,28 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Tests
                 Assert.Equal(new[] { "Drive unit 1", "Paint system", "Cabinet temperature: 32 C" }, Names(items));
                 Assert.Equal(new[] { "Temperature: 41 C", "Fan speed: 2800 rpm" }, Names(items[0].Children));
                 Assert.Equal(new[] { "Flow: 250 ml/min" }, Names(items[1].Children[0].Children));
+
+                // closed while the load of a long list still runs: the load ends without an error
+                Escape(popup);
+                TextWriter stderr = Console.Error;
+                StringWriter error = new StringWriter();
+                Console.SetError(error);
+                string szDevices = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Devices.xml");
+                string szOriginal = File.ReadAllText(szDevices);
+                File.WriteAllText(szDevices, "<Devices>" + string.Concat(Enumerable.Repeat("<Device Text=\"Fan\" />", 20000)) + "</Devices>");
+                try
+                {
+                    object lstDevices = form.m_Window.Controller.Devices.DeviceList;
+                    Escape(Popup<TpuPopupDevices>(form, "Devices"));
+                    WaitFor(() => form.m_Window.Controller.Devices.DeviceList != lstDevices);
+                    Thread.Sleep(500);
+                    Assert.Equal("", error.ToString());
+                }
+                finally
+                {
+                    File.WriteAllText(szDevices, szOriginal);
+                    Console.SetError(stderr);
+                }
             }
         }
 
