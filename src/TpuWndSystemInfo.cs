@@ -142,12 +142,12 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Screens.SystemInfo
     }
     
 
-    private void gridSystemInfo_OnEnter(TpuPropertyGrid value1, ITpuPropertyItem value2)
+    private void gridSystemInfo_OnEnter(TpuPropertyGrid grid, ITpuPropertyItem iPropertyItem)
     {
       // Enter toggles the entry open or closed.
-      value2.Expanded = !value2.Expanded;
+      iPropertyItem.Expanded = !iPropertyItem.Expanded;
 
-      value1.Invalidate();
+      grid.Invalidate();
     }
 
 
