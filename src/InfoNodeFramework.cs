@@ -57,7 +57,7 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Screens.SystemInfo
 			sbValue = new StringBuilder();
 			sbValue.Append(resources.GetString("Version"));
 			sbValue.Append(": ");
-			sbValue.Append((string)szVersion);
+			sbValue.Append(szVersion);
 			m_gridItem.Children.Add(new TpuPropertyItem(sbValue.ToString(), string.Empty));
 
 			return true;

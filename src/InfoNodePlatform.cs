@@ -94,7 +94,7 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Screens.SystemInfo
                 sbProperty = new StringBuilder();
                 sbProperty.Append(resources.GetString("Free"));
                 sbProperty.Append(": ");
-                sbProperty.Append(Convert.Convert.ToUnitString((long)nMemoryFree));
+                sbProperty.Append(Convert.Convert.ToUnitString(nMemoryFree));
                 sbProperty.Append(" (");
                 sbProperty.Append(Convert.Convert.ToString(dMemoryFreePercent, ".00 %"));
                 sbProperty.Append(")");
@@ -103,7 +103,7 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Screens.SystemInfo
                 sbProperty = new StringBuilder();
                 sbProperty.Append(resources.GetString("Total"));
                 sbProperty.Append(": ");
-                sbProperty.Append(Convert.Convert.ToUnitString((long)nMemoryTotal));
+                sbProperty.Append(Convert.Convert.ToUnitString(nMemoryTotal));
                 propertyCategory.Children.Add(new TpuPropertyItem(sbProperty.ToString(), string.Empty));
             }
 
@@ -125,7 +125,7 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Screens.SystemInfo
                 sbProperty = new StringBuilder();
                 sbProperty.Append(resources.GetString("Free"));
                 sbProperty.Append(": ");
-                sbProperty.Append(Convert.Convert.ToUnitString((long)nDiskFree));
+                sbProperty.Append(Convert.Convert.ToUnitString(nDiskFree));
                 sbProperty.Append(" (");
                 sbProperty.Append(Convert.Convert.ToString(dDiskFreePercent, ".00 %"));
                 sbProperty.Append(")");
@@ -134,7 +134,7 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Screens.SystemInfo
                 sbProperty = new StringBuilder();
                 sbProperty.Append(resources.GetString("Total"));
                 sbProperty.Append(": ");
-                sbProperty.Append(Convert.Convert.ToUnitString((long)nDiskTotal));
+                sbProperty.Append(Convert.Convert.ToUnitString(nDiskTotal));
                 propertyCategory.Children.Add(new TpuPropertyItem(sbProperty.ToString(), string.Empty));
             }
 
