@@ -31,7 +31,7 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Screens.SystemInfo
             m_iTpuApplication = iTpuApplication;
 
             Resources.Resources resources;
-            StringBuilder sbProperty = new StringBuilder();
+            StringBuilder sbProperty;
 
             resources = ResourceManager.Instance.LoadResources(this);
             if (resources == null)
